@@ -1,0 +1,7 @@
+/// <summary>
+/// Table of mission records.
+/// </summary>
+public class ConfigMission : BNDataTable<ConfigMissionRecord>
+{
+    public ConfigMission() : base() { }
+}

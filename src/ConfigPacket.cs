@@ -1,0 +1,7 @@
+/// <summary>
+/// Table of packet records.
+/// </summary>
+public class ConfigPacket : BNDataTable<ConfigPacketRecord>
+{
+    public ConfigPacket() : base() { }
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// One quest row counted by missions lost.
+/// </summary>
+[System.Serializable]
+public class ConfigQuestLoseMissionRecord
+{
+    public int id;
+    public string quest_name;
+    public string description;
+    public int num_lose;
+}

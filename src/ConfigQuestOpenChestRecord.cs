@@ -1,0 +1,12 @@
+/// <summary>
+/// One quest row counted by chests opened of chest_type.
+/// </summary>
+[System.Serializable]
+public class ConfigQuestOpenChestRecord
+{
+    public int id;
+    public string quest_name;
+    public string description;
+    public int num_open_chest;
+    public ChestType chest_type;
+}

@@ -1,0 +1,13 @@
+/// <summary>
+/// One reward row: num of the object given by object_type and object_id.
+/// </summary>
+[System.Serializable]
+public class ConfigRewardRecord
+{
+    public int id;
+    public string reward_name;
+    public string description;
+    public ObjectType object_type;
+    public int object_id;
+    public int num;
+}

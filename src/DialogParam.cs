@@ -1,0 +1,16 @@
+/// <summary>
+/// Empty base so Setup can take data for any dialog type.
+/// </summary>
+public class DialogParam
+{
+}
+
+public class OpenChestDialogParam : DialogParam
+{
+    public OpenChestData openChestData;
+}
+
+public class DailyLoginDialogParam : DialogParam
+{
+    public ConfigDailyLoginRecord configDailyLogin;
+}
