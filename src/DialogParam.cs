@@ -14,3 +14,9 @@ public class DailyLoginDialogParam : DialogParam
 {
     public ConfigDailyLoginRecord configDailyLogin;
 }
+
+public class OneTimeDealDialogParam : DialogParam
+{
+    public ConfigOneTimeDealScheduleRecord data;
+    public int idOnTimeDeal;
+}

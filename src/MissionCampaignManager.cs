@@ -1,6 +1,4 @@
 using DG.Tweening;
-using Opencoding.CommandHandlerSystem;
-using Opencoding.ConsoleSystem;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -469,6 +467,7 @@ public class MissionCampaignManager : MissionManager
             if (SingletonMono<UIIngame>.instance.gameObject.activeSelf)
                 SingletonMono<UIIngame>.instance.OnMultipleKill(countKill, enemyDieParam.isHeadShot);
             updateKill = false;
+            countNumMultiKill++;
 
         }
 

@@ -22,9 +22,6 @@ public class ProgressEventView : BaseView
     public override void Setup(ViewParam param)
     {
         base.Setup();
-        // The flag is cleared just before it is checked, so every Setup call instantiates another
-        // full set of mission rows.
-        isLoadMissionInfo = false;
         ConfigProgressEventRecord config = ConfigManager.configProgressEvent.GetConfigProgessEvent(ConfigManager.configServerEvent.event_id);
         txtEventName.text = config.event_name;
         txtDescriptionEvent.text = config.description_event;

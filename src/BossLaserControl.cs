@@ -1,0 +1,13 @@
+/// <summary>
+/// The scene's laser boss, set up in place instead of instantiated.
+/// </summary>
+public class BossLaserControl : EnemyControl
+{
+    public EnemyBossLazerCreateData dataBossLaser;
+
+    public void Setup(EnemyBossLazerCreateData data)
+    {
+        dataBossLaser = data;
+        OnSetup(data.configBoss.id);
+    }
+}

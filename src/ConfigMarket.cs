@@ -1,0 +1,6 @@
+/// <summary>
+/// Table of market rows; no lookups beyond the base.
+/// </summary>
+public class ConfigMarket : BNDataTable<ConfigMarketRecord>
+{
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// One packet.
+/// </summary>
+[System.Serializable]
+public class ConfigPacketRecord
+{
+    public int id;
+}

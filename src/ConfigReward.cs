@@ -1,0 +1,6 @@
+/// <summary>
+/// Table of reward rows; no lookups beyond the base.
+/// </summary>
+public class ConfigReward : BNDataTable<ConfigRewardRecord>
+{
+}

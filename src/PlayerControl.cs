@@ -1,0 +1,7 @@
+/// <summary>
+/// The player of the mission scene and its camera.
+/// </summary>
+public class PlayerControl : SingletonMono<PlayerControl>
+{
+    public ThirdCameraControl thirdCameraControl;
+}

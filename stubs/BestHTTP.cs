@@ -1,0 +1,50 @@
+// Stand-in for BestHTTP (an HTTP client): the request's headers, the form base class with its
+// fields, and BestHTTP.JSON.Json handing on to Newtonsoft. Nothing is sent.
+using System.Collections.Generic;
+using Newtonsoft.Json;
+
+namespace BestHTTP
+{
+    public class HTTPRequest
+    {
+        private readonly Dictionary<string, List<string>> headers = new Dictionary<string, List<string>>();
+
+        /// <summary>Sets the header to this single value.</summary>
+        public void SetHeader(string name, string value) { headers[name] = new List<string> { value }; }
+
+        public string GetFirstHeaderValue(string name) { return headers.TryGetValue(name, out List<string> v) && v.Count > 0 ? v[0] : null; }
+    }
+}
+
+namespace BestHTTP.Forms
+{
+    public class HTTPFieldData
+    {
+        public string Name { get; set; }
+        public string Text { get; set; }
+    }
+
+    public class HTTPFormBase
+    {
+        public List<HTTPFieldData> Fields { get; set; } = new List<HTTPFieldData>();
+        /// <summary>True when a field was added since the data was last built.</summary>
+        public bool IsChanged { get; protected set; }
+
+        public void AddField(string fieldName, string value)
+        {
+            Fields.Add(new HTTPFieldData { Name = fieldName, Text = value });
+            IsChanged = true;
+        }
+
+        public virtual void PrepareRequest(HTTPRequest request) { }
+        public virtual byte[] GetData() { return new byte[0]; }
+    }
+}
+
+namespace BestHTTP.JSON
+{
+    public static class Json
+    {
+        public static string Encode(object obj) { return JsonConvert.SerializeObject(obj); }
+    }
+}
