@@ -87,6 +87,7 @@ public class MenuScene
         // LoadingView has no ViewIndex of its own, so it is not one of the switched views.
         loading = View<LoadingView>(ViewIndex.HomeView);
         viewManager.listView.Remove(loading);
+        bootLoader.loadingView = loading;
         loading.loadingViewParticles = Add<LoadingViewParticles>(loading.gameObject);
         loading.imgLoadingBar.GetComponent<RectTransform>().sizeDelta = new Vector2(800, 40);
         Set(loading, "listImageLoading", new System.Collections.Generic.List<Image> { Add<Image>(loading.gameObject), Add<Image>(loading.gameObject) });

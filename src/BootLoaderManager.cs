@@ -1,32 +1,38 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
 
 /// <summary>
-/// Start of the menu scene: loads the config, then the player's data, then shows HomeView.
+/// Start of the menu scene: loads the config behind LoadingView, then the player's data, then shows
+/// HomeView once the event data is settled.
 /// </summary>
 public class BootLoaderManager : SingletonMono<BootLoaderManager>
 {
     public bool isInitDataCompleted;
+    public LoadingView loadingView;
 
     /// <summary>
-    /// Set by the config callback, which may run on another thread; Update picks it up.
+    /// Set by the config callback, which may run on another thread.
     /// </summary>
     private volatile bool isConfigLoaded;
 
-    private void Start()
+    private IEnumerator Start()
     {
         SingletonMono<ConfigManager>.instance.Init(() => isConfigLoaded = true);
-    }
-
-    private void Update()
-    {
-        if (isConfigLoaded && !isInitDataCompleted)
-        {
-            SingletonMono<DataAPIManager>.instance.LoadPlayerData();
-            isInitDataCompleted = true;
-            SingletonMono<ViewManager>.instance.SwitchView(ViewIndex.HomeView);
-        }
+        yield return new WaitUntil(() => isConfigLoaded);
+        bool isLoadingShown = false;
+        loadingView.Show(null, () => isLoadingShown = true);
+        yield return new WaitUntil(() => isLoadingShown);
+        loadingView.ActionWithParam(0.5f);
+        SingletonMono<DataAPIManager>.instance.LoadPlayerData();
+        PlayerInfo playerInfo = SingletonMono<DataAPIManager>.instance.GetPlayerInfo();
+        SingletonMono<TutorialManager>.instance.isDoneTutorial = playerInfo.isDoneTutorial;
+        SingletonMono<TutorialManager>.instance.currentBigStep = playerInfo.currentBigStep;
+        isInitDataCompleted = true;
+        yield return new WaitUntil(() => SingletonMono<EventLogManager>.instance.isInitEventCompleted);
+        loadingView.ActionWithParam(1f);
+        SingletonMono<ViewManager>.instance.SwitchView(ViewIndex.HomeView, () => loadingView.Hide());
     }
 
     private string GetToday()

@@ -11,6 +11,7 @@ public class EventLogManager : SingletonMono<EventLogManager>
     private static Action<bool> cdt;
 
     List<EventObject> currentEvents = new List<EventObject>();
+    public bool isInitEventCompleted;
    
 
     /// <summary>
@@ -61,6 +62,7 @@ public class EventLogManager : SingletonMono<EventLogManager>
             item.SetupEvent();
             OnDataCollect += item.DataProgress;
         }
+        isInitEventCompleted = true;
     }
 
     /// <summary>

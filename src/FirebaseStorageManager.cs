@@ -1,4 +1,5 @@
 using System;
+using Firebase.Extensions;
 using Firebase.Storage;
 
 /// <summary>
@@ -11,12 +12,11 @@ public class FirebaseStorageManager
     private const long maxDownloadSizeBytes = 10 * 1024 * 1024;
 
     /// <summary>
-    /// Calls back with the file's bytes, or null when the download fails. The callback may come
-    /// on another thread.
+    /// Calls back on the main thread with the file's bytes, or null when the download fails.
     /// </summary>
     public void DowdloadByteArray(string path, Action<byte[]> callBack)
     {
-        FirebaseStorage.DefaultInstance.RootReference.Child(path).GetBytesAsync(maxDownloadSizeBytes).ContinueWith(task =>
+        FirebaseStorage.DefaultInstance.RootReference.Child(path).GetBytesAsync(maxDownloadSizeBytes).ContinueWithOnMainThread(task =>
         {
             callBack(task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion ? task.Result : null);
         });

@@ -21,6 +21,8 @@ public class PlayerInfo
     public string dateLastDailyLogin;
     public int dayDailyLogin;
     public string dateLastDailyShop;
+    public bool isDoneTutorial;
+    public int currentBigStep;
 }
 
 [Serializable]

@@ -17,7 +17,7 @@ public class ViewManager : SingletonMono<ViewManager>
 
     /// <summary>
     /// Hides the current view and shows the one with this index; switching to the current view does
-    /// nothing. The index is pushed on the back stack when absent.
+    /// nothing. The index moves to the end of the back stack, whose last entry is the view shown.
     /// </summary>
     public void SwitchView(ViewIndex index, ViewParam param = null, Action callback = null)
     {
@@ -33,9 +33,7 @@ public class ViewManager : SingletonMono<ViewManager>
         currentView = view;
         view.Show(param, callback);
         List<ViewIndex> listViewToBack = SingletonMono<SystemUIControl>.instance.topBarControl.listViewToBack;
-        if (!listViewToBack.Contains(index))
-        {
-            listViewToBack.Add(index);
-        }
+        listViewToBack.Remove(index);
+        listViewToBack.Add(index);
     }
 }

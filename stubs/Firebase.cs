@@ -120,3 +120,15 @@ namespace Firebase.Storage
         }
     }
 }
+
+namespace Firebase.Extensions
+{
+    public static class TaskExtension
+    {
+        /// <summary>Runs the continuation on the engine's frame loop (the main thread) once the task ends.</summary>
+        public static Task ContinueWithOnMainThread<T>(this Task<T> task, Action<Task<T>> continuation)
+        {
+            return task.ContinueWith(t => UnityEngine.Engine.mainThreadActions.Enqueue(() => continuation(t)));
+        }
+    }
+}

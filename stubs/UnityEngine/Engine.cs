@@ -30,6 +30,7 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<PendingInvoke> invokes = new List<PendingInvoke>();
         private static readonly List<Object> pendingDestroys = new List<Object>();
+        internal static readonly ConcurrentQueue<Action> mainThreadActions = new ConcurrentQueue<Action>();
         private static readonly ConcurrentDictionary<(Type, string), MethodInfo> methods = new ConcurrentDictionary<(Type, string), MethodInfo>();
         private static readonly Assembly stubs = typeof(Engine).Assembly;
 
@@ -63,7 +64,7 @@ namespace UnityEngine
                     go.destroyed = true;
                     foreach (Component c in go.components) c.destroyed = true;
                 }
-                gameObjects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroys.Clear();
+                gameObjects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroys.Clear(); mainThreadActions.Clear();
                 DG.Tweening.DOTween.tweens.Clear();
                 Resources.cache.Clear();
                 I2.Loc.ScriptLocalization.terms = null;
@@ -81,6 +82,11 @@ namespace UnityEngine
                 Time.frameCount++;
                 Time.deltaTime = FrameStep * Time.timeScale;
                 Time.timeD += Time.deltaTime;
+                while (mainThreadActions.TryDequeue(out Action action))
+                {
+                    try { action(); }
+                    catch (Exception e) { Debug.LogException(e); }
+                }
                 MonoBehaviour[] list = behaviours.ToArray();
                 foreach (MonoBehaviour mb in list)
                 {

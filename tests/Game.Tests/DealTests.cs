@@ -18,7 +18,7 @@ public class DealTests : IDisposable
             + "{'id':3,'purchase_id':20,'buy_object_type':'item_battle','buy_object_id':1,'buy_num':3},{'id':4,'purchase_id':30,'buy_object_type':'item_battle','buy_object_id':1,'buy_num':1}]}",
         ["DataTable/ConfigWeapon"] = "{'records':[{'id':1,'weaponName':'Pistol','prefabName':'gun1'},{'id':2,'weaponName':'Rifle','prefabName':'gun2','weaponPower':10}]}",
         ["DataTable/ConfigItemBattle"] = "{'records':[{'id':1,'item_name':'Grenade','image_name':'gren'}]}",
-        ["DataTable/ConfigDefault"] = "{'powerFactor':1.5,'powerFoot':2,'timeBetweenMultipleKill':5}",
+        ["DataTable/ConfigDefault"] = "{'lstTip':'','powerFactor':1.5,'powerFoot':2,'timeBetweenMultipleKill':5}",
         ["DataTable/ConfigDefaultNewUser"] = "{'listItemDefault':[{'objectType':'gun','id':1,'amount':1}]}",
     };
 

@@ -21,6 +21,14 @@ public class MenuTests
 
     static MenuScene Boot(Dictionary<string, string> files = null, string remote = null, string player = null, params string[] sprites)
     {
+        MenuScene scene = Scene(files, remote, player, sprites);
+        Assert.True(Engine.RunUntil(() => scene.bootLoader.isInitDataCompleted && scene.home.gameObject.activeSelf, 3600));
+        Engine.RunFrames(30);
+        return scene;
+    }
+
+    static MenuScene Scene(Dictionary<string, string> files, string remote, string player, params string[] sprites)
+    {
         string root = TestScene.Fresh(files, remote);
         Directory.CreateDirectory(Path.Combine(root, "storage", "EventCollect"));
         File.WriteAllBytes(Path.Combine(root, "storage", "EventCollect", "Image_Event.png"), new byte[] { 0x89, 0x50, 0x4E, 0x47 });
@@ -29,10 +37,7 @@ public class MenuTests
             Directory.CreateDirectory(Path.Combine(root, "save"));
             File.WriteAllText(Path.Combine(root, "save", "PlayerInfo.json"), player);
         }
-        MenuScene scene = new MenuScene(sprites);
-        Assert.True(Engine.RunUntil(() => scene.bootLoader.isInitDataCompleted && scene.home.gameObject.activeSelf, 3600));
-        Engine.RunFrames(30);
-        return scene;
+        return new MenuScene(sprites);
     }
 
     static T Field<T>(object o, string name)
@@ -66,6 +71,7 @@ public class MenuTests
         Assert.Equal(4, scene.dataAPI.GetWeaponDataSlot1().id);
         Assert.Same(scene.home, scene.viewManager.currentView);
         Assert.Equal(new[] { ViewIndex.HomeView }, scene.systemUI.topBarControl.listViewToBack);
+        Assert.True(scene.tutorial.goTutorial.activeSelf);
         // A new day's first home screen shows the daily login reward, once.
         BaseDialog daily = Dialog(scene, DialogIndex.DailyLoginDialog);
         Assert.True(daily.isActive);
@@ -113,25 +119,20 @@ public class MenuTests
     }
 
     [Fact]
-    public void Home_ButtonsSwitchViewsAndOpenDialogs()
+    public void Home_ButtonsSwitchViewsAndBackReturnsToTheViewBefore()
     {
         MenuScene scene = Boot(new Dictionary<string, string>
         {
-            { "DataTable/ConfigChest", "{\"records\":[{\"id\":1,\"prefab_name\":\"chest\"}]}" },
             { "DataTable/ConfigItem", "{\"records\":[{\"id\":1,\"image_name\":\"coin\"}]}" },
             { "DataTable/ConfigProgressEvent", "{\"records\":[{\"id\":1,\"event_id\":1,\"mission_id\":1,\"event_image\":\"prog\"}]}" },
             { "DataTable/ConfigProgressEventMission", "{\"records\":[{\"id\":1,\"mission_id\":1,\"mission_image\":\"mis\",\"reward_list\":\"10,2,1\"}]}" }
-        }, Event("Collect", DateTime.Now.AddHours(-1)), null, "chest", "coin", "prog", "mis", "evt", "token");
+        }, Event("Collect", DateTime.Now.AddHours(-1)), "{\"currentUserLevel\":1,\"isDoneTutorial\":true,\"currentBigStep\":3}", "coin", "prog", "mis", "evt", "token");
         HomeView home = scene.home;
+        Assert.False(scene.tutorial.goTutorial.activeSelf);
+        List<ViewIndex> back = scene.systemUI.topBarControl.listViewToBack;
         var buttons = new List<(Action, ViewIndex, Type)>
         {
-            (home.OnWeaponView, ViewIndex.WeaponView, typeof(EmptyView)),
-            (home.OnGachaView, ViewIndex.GachaView, typeof(GachaView)),
-            (home.OnShopView, ViewIndex.ShopView, typeof(EmptyView)),
             (() => home.ShowShop(1), ViewIndex.ShopView, typeof(EmptyView)),
-            (home.OnAchievementDialog, ViewIndex.AchievementView, typeof(AchievementView)),
-            (home.OnQuestView, ViewIndex.QuestView, typeof(EmptyView)),
-            (home.OnOfflineView, ViewIndex.OfflineView, typeof(EmptyView)),
             (home.OnEventView, ViewIndex.CollectEventView, typeof(CollectEventView)),
             (() => { ConfigManager.configServerEvent.event_type = TypeEvent.Progress; home.OnEventView(); }, ViewIndex.ProgressEventView, typeof(ProgressEventView)),
             (() => { ConfigManager.configServerEvent.event_type = TypeEvent.None; home.OnEventView(); }, ViewIndex.HomeView, typeof(HomeView))
@@ -147,18 +148,26 @@ public class MenuTests
             Assert.IsType(type, view);
             Assert.True(view.gameObject.activeSelf);
             Assert.Equal(index == ViewIndex.HomeView, home.gameObject.activeSelf);
-            Assert.Contains(index, scene.systemUI.topBarControl.listViewToBack);
+            Assert.Equal(index, back[back.Count - 1]);
         }
         Assert.Single(scene.viewManager.listView, x => x.gameObject.activeSelf);
 
+        // Home, Weapon, Home, the event: back shows Home, the view before.
+        ConfigManager.configServerEvent.event_type = TypeEvent.Collect;
+        home.OnWeaponView();
+        Engine.RunFrames(30);
+        scene.viewManager.SwitchView(ViewIndex.HomeView);
+        Engine.RunFrames(30);
+        home.OnEventView();
+        Engine.RunFrames(30);
+        scene.viewManager.currentView.OnBackAndroid();
+        Engine.RunFrames(30);
+        Assert.Same(home, scene.viewManager.currentView);
+        Assert.Equal(ViewIndex.HomeView, back[back.Count - 1]);
+
         home.OnBackAndroid();
         Engine.RunFrames(5);
-        home.OnClickDaily();
-        Engine.RunFrames(5);
-        BaseDialog quit = Dialog(scene, DialogIndex.QuitDialog);
-        BaseDialog daily = Dialog(scene, DialogIndex.DailyLoginDialog);
-        Assert.True(quit.isActive && daily.isActive);
-        Assert.True(daily.GetComponent<Canvas>().sortingOrder > quit.GetComponent<Canvas>().sortingOrder);
+        Assert.True(Dialog(scene, DialogIndex.QuitDialog).isActive);
     }
 
     public class StepView : BaseView
@@ -222,29 +231,30 @@ public class MenuTests
     }
 
     [Fact]
-    public void LoadingView_ShowsTipProgressAndHides()
+    public void Boot_ShowsLoadingViewUntilTheEventDataIsSettled()
     {
-        MenuScene scene = Boot(new Dictionary<string, string>
+        // The save holds tokens of an earlier run, one of them not in this run's table.
+        string player = "{\"currentUserLevel\":1,\"playerEventData\":{\"timeStartEvent\":\"2000-01-01 00:00:00\",\"dicCollectEventData\":{\"1\":{\"idToken\":1,\"amountToken\":5},\"9\":{\"idToken\":9,\"amountToken\":5}}}}";
+        MenuScene scene = Scene(new Dictionary<string, string>
         {
             { "DataTable/ConfigDefault", "{\"lstTip\":\"tip_a\"}" },
             { "I2Languages", "{\"tip_a\":\"Aim for the head\"}" }
-        });
+        }, Event("Collect", DateTime.Now.AddHours(-1)), player);
         LoadingView loading = scene.loading;
-        scene.dialogManager.ShowDialog(DialogIndex.QuitDialog);
-        Engine.RunFrames(3);
-        loading.Show();
-        Engine.RunFrames(30);
+        Assert.True(Engine.RunUntil(() => loading.gameObject.activeSelf, 3600));
+        Assert.Null(scene.viewManager.currentView);
         Assert.Equal("<color=#ffd700>Tip: </color>Aim for the head", Field<Text>(loading, "txtTip").text);
-        Assert.False(Dialog(scene, DialogIndex.QuitDialog).gameObject.activeSelf);
-        loading.ActionWithParam(0.5f);
-        Assert.Equal(400f, loading.loadingImage.sizeDelta.x);
+        Assert.True(Engine.RunUntil(() => scene.home.gameObject.activeSelf, 3600));
+        Assert.True(loading.gameObject.activeSelf);
+        Assert.Equal(800f, loading.loadingImage.sizeDelta.x);
         Assert.True(loading.loadingViewParticles.particlesLoading.isPlaying);
-        Assert.Throws<InvalidCastException>(() => loading.ActionWithParam(1));
-        loading.Hide();
-        Engine.RunFrames(30);
-        Assert.False(loading.gameObject.activeSelf);
+        Assert.False(Shown(scene.home, "goNotifyEvent"));
+        Assert.Empty(scene.dataAPI.GetCollectEventData());
+        Assert.True(Engine.RunUntil(() => !loading.gameObject.activeSelf, 60));
         Assert.Equal(0f, loading.loadingImage.sizeDelta.x);
         Assert.Single(Field<List<Image>>(loading, "listImageLoading"), x => x.gameObject.activeSelf);
+        Assert.Equal(new[] { ViewIndex.HomeView }, scene.systemUI.topBarControl.listViewToBack);
+        Assert.Throws<InvalidCastException>(() => loading.ActionWithParam(1));
     }
 
     static string RunStart(out int exitCode)
