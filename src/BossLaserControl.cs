@@ -8,6 +8,7 @@ public class BossLaserControl : EnemyControl
     public void Setup(EnemyBossLazerCreateData data)
     {
         dataBossLaser = data;
+        enemyType = EnemyTypeEnum.Boss;
         OnSetup(data.configBoss.id);
     }
 }

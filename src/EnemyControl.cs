@@ -29,6 +29,7 @@ public class EnemyControl : MonoBehaviour
     public void Setup(DataCreateTransporter data)
     {
         dataCreateTransporter = data;
+        enemyType = EnemyTypeEnum.Transporter;
         OnSetup(data.idTransport);
         StartCoroutine(DropSoldiers());
     }
@@ -36,6 +37,7 @@ public class EnemyControl : MonoBehaviour
     public void Setup(EnemyBossCreateData data)
     {
         enemyBossCreateData = data;
+        enemyType = EnemyTypeEnum.Boss;
         OnSetup(data.configBoss.id);
     }
 

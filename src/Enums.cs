@@ -30,7 +30,9 @@ public enum RandomType
 
 public enum EnemyTypeEnum
 {
-    Soldier
+    Soldier,
+    Transporter,
+    Boss
 }
 
 public enum TypePointAttackAction

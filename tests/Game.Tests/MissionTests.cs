@@ -139,27 +139,30 @@ public class MissionTests
         // One left of wave one starts wave two: the truck and the first soldier it drops.
         Kill(first, true);
         Assert.Equal(3, mission.currentEnemyNumber);
+        Assert.True(Engine.RunUntil(() => boss.dataBossLaser != null, 200));
+        Assert.Equal(4, mission.currentEnemyNumber);
+        // The boss's kill is not counted but keeps the window open: the other soldier 4 s on makes 2.
+        Kill(boss, true, 2);
+        Engine.RunFrames(240);
         Kill(Soldier());
         SoldierControl dropped = Soldier();
-        Assert.True(dropped.isInTruckCar);
-        Assert.True(Engine.RunUntil(() => boss.dataBossLaser != null, 200));
-        Assert.Equal(3, mission.currentEnemyNumber);
         Engine.RunFrames(720);
         Assert.False(dropped.isInTruckCar);
         Assert.Equal("2 KILLS", ui.txtMultipleKill.text);
         Assert.Equal("Danger", mixer.currentSnapShot);
         Assert.False(win.gameObject.activeSelf);
 
-        Kill(boss, true, 2);
         Kill(dropped);
         Kill(Object.FindObjectOfType<EnemyControl>());  // the truck
         Assert.True(Engine.RunUntil(() => win.isActive, 600));
         Assert.Equal(2, win.result.totalHeadShoot);
-        Assert.Equal(2, win.result.totalMultiKill);
+        Assert.Equal(1, win.result.totalMultiKill);
         Assert.Equal(200, win.result.totalCashHeadShoot);
         Assert.False(lose.gameObject.activeSelf);
         Assert.Equal(new List<int> { 3, 3, 3, 3, 3 }, collected);
-        Assert.Equal(new List<int> { 0, 2, 0, 2, 3 }, mission.collectDataIngame.listQuestActionKillEnemyData.ConvertAll(x => x.multipleKill));
+        Assert.Equal(new List<int> { 0, 0, 2, 0, 0 }, mission.collectDataIngame.listQuestActionKillEnemyData.ConvertAll(x => x.multipleKill));
+        Assert.Equal(new List<EnemyTypeEnum> { EnemyTypeEnum.Soldier, EnemyTypeEnum.Boss, EnemyTypeEnum.Soldier, EnemyTypeEnum.Soldier, EnemyTypeEnum.Transporter },
+            mission.collectDataIngame.listQuestActionKillEnemyData.ConvertAll(x => x.enemyType));
         Assert.Equal(new List<int> { 1, 2 }, mission.collectDataIngame.listIdWeaponUse);
     }
 
