@@ -62,6 +62,7 @@ public class MenuScene
         gacha = View<GachaView>(ViewIndex.GachaView);
         GachaViewScrollerControl scroller = Add<GachaViewScrollerControl>(gacha.gameObject);
         Set(scroller, "gachaCellViewPrefab", Add<GachaViewCellView>(prefabs));
+        scroller.GetComponentInChildren<EnhancedUI.EnhancedScroller.EnhancedScroller>(true).Loop = true;
         Set(scroller, "gachaView", gacha);
         Set(gacha, "gachaViewScrollerControl", scroller);
         Add<OpenChestControl>(gacha.gameObject).gachaView = gacha;

@@ -17,6 +17,7 @@ public class GachaViewCellView : EnhancedScrollerCellView
     /// </summary>
     public Action<EnhancedScrollerCellView> selected;
     private GachaViewCellData data;
+    private GachaViewScrollerControl scrollerControl;
 
     public int DataIndex { get; private set; }
 
@@ -31,6 +32,7 @@ public class GachaViewCellView : EnhancedScrollerCellView
         }
         DataIndex = dataIndex;
         this.data = data;
+        this.scrollerControl = scrollerControl;
         imgChest.sprite = data.chestSprite;
         data.selectedChanged += SelectedChanged;
         SelectedChanged(data.Selected);
@@ -42,6 +44,14 @@ public class GachaViewCellView : EnhancedScrollerCellView
         {
             selected(this);
         }
+    }
+
+    /// <summary>
+    /// Tap on the cell: scrolls to this chest and selects it.
+    /// </summary>
+    public void OnClickChest()
+    {
+        scrollerControl.OnSelectedWeapon(DataIndex);
     }
 
     private void SelectedChanged(bool isSelected)

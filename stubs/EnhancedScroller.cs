@@ -1,7 +1,8 @@
 // Stand-in for EnhancedScroller (EnhancedUI): a scroller of cell views laid out along one axis.
 // ReloadData asks the delegate for one cell view per data cell (cells are recycled by
 // cellIdentifier); dragging moves the content; when a drag ends the cell under the middle of the
-// scroller is snapped to the middle and scrollerSnapped is raised. No cell is ever hidden.
+// scroller is snapped to the middle and scrollerSnapped is raised. No cell is ever hidden. With Loop
+// each cell is laid out at the lap of the content's length nearest the middle of the scroller.
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
@@ -22,31 +23,26 @@ namespace EnhancedUI.EnhancedScroller
     public class EnhancedScrollerCellView : MonoBehaviour
     {
         public string cellIdentifier;
-        [NonSerialized] public int cellIndex;
         [NonSerialized] public int dataIndex;
-
-        public virtual void RefreshCellView() { }
     }
 
     public class EnhancedScroller : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
         public enum TweenType { immediate, linear }
-        public enum ScrollDirectionEnum { Vertical, Horizontal }
 
-        public ScrollDirectionEnum scrollDirection = ScrollDirectionEnum.Horizontal;
-        public float spacing;
+        public bool Loop;
         public ScrollerSnappedDelegate scrollerSnapped;
         public IEnhancedScrollerDelegate Delegate { get; set; }
 
         private RectTransform container;
-        private float scrollPosition;
+        private float scrollPosition, length;
         private readonly List<EnhancedScrollerCellView> activeCells = new List<EnhancedScrollerCellView>();
         private readonly List<EnhancedScrollerCellView> recycledCells = new List<EnhancedScrollerCellView>();
         private readonly List<float> offsets = new List<float>();
         private readonly List<float> sizes = new List<float>();
 
         /// <summary>The content object the cell views are laid out in.</summary>
-        public RectTransform Container
+        private RectTransform Container
         {
             get
             {
@@ -59,12 +55,10 @@ namespace EnhancedUI.EnhancedScroller
             }
         }
 
-        private bool Horizontal { get { return scrollDirection == ScrollDirectionEnum.Horizontal; } }
-
         /// <summary>Size of the visible area along the scroll axis.</summary>
         private float ScrollRectSize
         {
-            get { Vector2 s = ((RectTransform)transform).sizeDelta; return Horizontal ? s.x : s.y; }
+            get { return ((RectTransform)transform).sizeDelta.x; }
         }
 
         public float ScrollPosition
@@ -73,8 +67,16 @@ namespace EnhancedUI.EnhancedScroller
             set
             {
                 scrollPosition = value;
-                Container.anchoredPosition = Horizontal ? new Vector2(-value, 0) : new Vector2(0, value);
+                Container.anchoredPosition = new Vector2(-value, 0);
+                for (int i = 0; i < activeCells.Count; i++)
+                    ((RectTransform)activeCells[i].transform).anchoredPosition = new Vector2(offsets[i] + Laps(value + ScrollRectSize / 2 - offsets[i] - sizes[i] / 2), 0);
             }
+        }
+
+        /// <summary>With Loop, the multiple of the content's length nearest distance; else 0.</summary>
+        private float Laps(float distance)
+        {
+            return Loop ? length * Mathf.Floor(distance / length + 0.5f) : 0;
         }
 
         public void ReloadData()
@@ -93,15 +95,14 @@ namespace EnhancedUI.EnhancedScroller
                 offsets.Add(offset); sizes.Add(size);
                 EnhancedScrollerCellView cell = Delegate.GetCellView(this, i, i);
                 cell.dataIndex = i;
-                cell.cellIndex = i;
                 RectTransform rt = (RectTransform)cell.transform;
                 rt.SetParent(Container, false);
                 rt.SetAsLastSibling();
-                rt.anchoredPosition = Horizontal ? new Vector2(offset, 0) : new Vector2(0, -offset);
-                rt.SetSizeWithCurrentAnchors(Horizontal ? RectTransform.Axis.Horizontal : RectTransform.Axis.Vertical, size);
+                rt.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, size);
                 activeCells.Add(cell);
-                offset += size + spacing;
+                offset += size;
             }
+            length = offset;
             ScrollPosition = scrollPosition;
         }
 
@@ -120,10 +121,7 @@ namespace EnhancedUI.EnhancedScroller
             return activeCells.Find(c => c.dataIndex == dataIndex);
         }
 
-        public void RefreshActiveCellViews()
-        {
-            foreach (EnhancedScrollerCellView cell in activeCells.ToArray()) cell.RefreshCellView();
-        }
+        public void RefreshActiveCellViews() { }
 
         public void RefreshListActiveCellView()
         {
@@ -131,15 +129,17 @@ namespace EnhancedUI.EnhancedScroller
         }
 
         /// <summary>
-        /// Scrolls so that the point cellOffset (0..1, spacing included when useSpacing) along the cell
-        /// sits at scrollerOffset (0..1) of the visible area; jumpComplete is called once there.
+        /// Scrolls so that the point cellOffset (0..1) along the cell sits at scrollerOffset (0..1) of the
+        /// visible area; jumpComplete is called once there. With Loop the data index is taken modulo the
+        /// cell count and the lap nearest the current position is used.
         /// </summary>
         public void JumpToDataIndex(int dataIndex, float scrollerOffset = 0, float cellOffset = 0, bool useSpacing = true,
             TweenType tweenType = TweenType.immediate, float tweenTime = 0f, Action jumpComplete = null)
         {
             if (offsets.Count == 0) { if (jumpComplete != null) jumpComplete(); return; }
-            int i = Mathf.Clamp(dataIndex, 0, offsets.Count - 1);
-            float target = offsets[i] + cellOffset * (sizes[i] + (useSpacing ? spacing : 0)) - scrollerOffset * ScrollRectSize;
+            int i = Loop ? (dataIndex % offsets.Count + offsets.Count) % offsets.Count : Mathf.Clamp(dataIndex, 0, offsets.Count - 1);
+            float target = offsets[i] + cellOffset * sizes[i] - scrollerOffset * ScrollRectSize;
+            target += Laps(ScrollPosition - target);
             if (tweenType == TweenType.immediate || tweenTime <= 0)
             {
                 ScrollPosition = target;
@@ -160,16 +160,16 @@ namespace EnhancedUI.EnhancedScroller
 
         public void OnDrag(PointerEventData eventData)
         {
-            ScrollPosition += Horizontal ? -eventData.delta.x : eventData.delta.y;
+            ScrollPosition -= eventData.delta.x;
         }
 
         public void OnEndDrag(PointerEventData eventData)
         {
             if (activeCells.Count == 0) return;
-            float middle = ScrollPosition + ScrollRectSize / 2;
+            float middle = ScrollPosition + ScrollRectSize / 2, lap = Laps(middle - length / 2);
             int i = 0;
-            while (i < offsets.Count - 1 && middle >= offsets[i] + sizes[i] + spacing / 2) i++;
-            ScrollPosition = offsets[i] + sizes[i] / 2 - ScrollRectSize / 2;
+            while (i < offsets.Count - 1 && middle - lap >= offsets[i] + sizes[i]) i++;
+            ScrollPosition = lap + offsets[i] + sizes[i] / 2 - ScrollRectSize / 2;
             if (scrollerSnapped != null) scrollerSnapped(this, i, activeCells[i].dataIndex, activeCells[i]);
         }
     }

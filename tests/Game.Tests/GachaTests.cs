@@ -35,38 +35,43 @@ public class GachaTests
     public void GachaViewSetupFillsOneCellPerChestAndMovesTheSelection()
     {
         MenuScene scene = Start();
+        GachaView view = scene.gacha;
+        GachaViewScrollerControl control = view.GetComponentInChildren<GachaViewScrollerControl>(true);
+        var scroller = (EnhancedUI.EnhancedScroller.EnhancedScroller)Get(control, "myScroller");
+        ((RectTransform)scroller.transform).sizeDelta = new Vector2(1050, 350);
         scene.viewManager.SwitchView(ViewIndex.GachaView, new GachaViewParam { idWeapon = 7 });
         Engine.RunFrames(20);
-        GachaView view = scene.gacha;
-        GachaViewScrollerControl control = view.GetComponentInChildren<GachaViewScrollerControl>();
 
-        var scroller = (EnhancedUI.EnhancedScroller.EnhancedScroller)Get(control, "myScroller");
         var cells = Enumerable.Range(0, 3).Select(i => (GachaViewCellView)scroller.GetCellViewAtIndex(i)).ToList();
         Assert.Null(scroller.GetCellViewAtIndex(3));
         Assert.Equal(new[] { "c1", "c2", "c3" }, cells.Select(c => ((Image)Get(c, "imgChest")).sprite.name));
         Assert.Equal(7, view.gachaViewParam.idWeapon);
         System.Func<int> selected = () => Assert.Single(cells, c => ((GameObject)Get(c, "goSelected")).activeSelf).DataIndex;
-        Assert.Equal(0, selected());
+        // The looping scroller shows three cells; the selected chest is the middle one.
+        System.Action<int> middle = i => Assert.Equal((i, 350f), (selected(), ((RectTransform)cells[i].transform).anchoredPosition.x - scroller.ScrollPosition));
+        middle(0);
 
-        control.OnChangeSelectedWeapon(1);
-        Assert.Equal(1, selected());
-        control.OnChangeSelectedWeapon(-1);
-        Assert.Equal(0, selected());
-        control.OnChangeSelectedWeapon(-1);
-        Assert.Equal(2, selected());
-        control.OnChangeSelectedWeapon(1);
-        Assert.Equal(0, selected());
-
-        control.OnSelectedWeapon(2);
-        Assert.Equal(2, selected());
-        Engine.RunFrames(10);
-        Assert.Equal(350f, scroller.ScrollPosition);
-
-        // A drag that leaves the scroller's middle over cell 1 snaps there; that cell becomes the chest.
+        // A one-cell drag left from the opening snaps chest 1 to the middle and selects it.
         scroller.OnBeginDrag(new PointerEventData());
-        scroller.OnDrag(new PointerEventData { delta = new Vector2(-100, 0) });
+        scroller.OnDrag(new PointerEventData { delta = new Vector2(-350, 0) });
         scroller.OnEndDrag(new PointerEventData());
+        middle(1);
+
+        control.OnChangeSelectedWeapon(1);
+        middle(2);
+        control.OnChangeSelectedWeapon(1);
+        middle(0);
+        control.OnChangeSelectedWeapon(-1);
+        middle(2);
+        control.OnChangeSelectedWeapon(-1);
+        middle(1);
+        control.OnChangeSelectedWeapon(-1);
+        middle(0);
+
+        cells[1].OnClickChest();
         Assert.Equal(1, selected());
+        Engine.RunFrames(10);
+        middle(1);
     }
 
     [Fact]
