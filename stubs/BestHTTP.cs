@@ -1,5 +1,5 @@
-// Stand-in for BestHTTP (an HTTP client): the request's headers, the form base class with its
-// fields, and BestHTTP.JSON.Json handing on to Newtonsoft. Nothing is sent.
+// Stand-in for BestHTTP (an HTTP client): the request, the form base class with its fields, and
+// BestHTTP.JSON.Json handing on to Newtonsoft. Nothing is sent.
 using System.Collections.Generic;
 using Newtonsoft.Json;
 
@@ -7,12 +7,8 @@ namespace BestHTTP
 {
     public class HTTPRequest
     {
-        private readonly Dictionary<string, List<string>> headers = new Dictionary<string, List<string>>();
-
-        /// <summary>Sets the header to this single value.</summary>
-        public void SetHeader(string name, string value) { headers[name] = new List<string> { value }; }
-
-        public string GetFirstHeaderValue(string name) { return headers.TryGetValue(name, out List<string> v) && v.Count > 0 ? v[0] : null; }
+        /// <summary>Nothing is sent, so the header is not kept.</summary>
+        public void SetHeader(string name, string value) { }
     }
 }
 
@@ -26,7 +22,7 @@ namespace BestHTTP.Forms
 
     public class HTTPFormBase
     {
-        public List<HTTPFieldData> Fields { get; set; } = new List<HTTPFieldData>();
+        public List<HTTPFieldData> Fields { get; } = new List<HTTPFieldData>();
         /// <summary>True when a field was added since the data was last built.</summary>
         public bool IsChanged { get; protected set; }
 

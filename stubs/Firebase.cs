@@ -1,18 +1,18 @@
 // Stand-in for the Firebase SDK (a server): dependencies are always available; remote config values
 // come from the JSON file named by the setting FIREBASE_REMOTE_CONFIG; storage downloads read files
 // under the folder named by the setting FIREBASE_STORAGE. A missing setting or file faults the task.
+// ContinueWithOnMainThread hands the continuation to the engine's frame loop.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Linq;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 namespace Firebase
 {
-    public enum DependencyStatus { Available, UnavailableOther }
+    public enum DependencyStatus { Available }
 
     public class FirebaseApp
     {
@@ -22,13 +22,10 @@ namespace Firebase
 
 namespace Firebase.RemoteConfig
 {
-    public enum ValueSource { StaticValue, DefaultValue, RemoteValue }
-
     public struct ConfigValue
     {
-        internal ConfigValue(string value, ValueSource source) { StringValue = value; Source = source; }
+        internal ConfigValue(string value) { StringValue = value; }
         public string StringValue { get; private set; }
-        public ValueSource Source { get; private set; }
     }
 
     public class FirebaseRemoteConfig
@@ -74,15 +71,10 @@ namespace Firebase.RemoteConfig
         {
             lock (this)
             {
-                if (remote.TryGetValue(key, out string r)) return new ConfigValue(r, ValueSource.RemoteValue);
-                if (defaults.TryGetValue(key, out string d)) return new ConfigValue(d, ValueSource.DefaultValue);
-                return new ConfigValue("", ValueSource.StaticValue);
+                if (remote.TryGetValue(key, out string r)) return new ConfigValue(r);
+                if (defaults.TryGetValue(key, out string d)) return new ConfigValue(d);
+                return new ConfigValue("");
             }
-        }
-
-        public IEnumerable<string> Keys
-        {
-            get { lock (this) return remote.Keys.Union(defaults.Keys).ToList(); }
         }
     }
 }

@@ -37,8 +37,6 @@ namespace UnityEngine
             }
         }
 
-        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
-
         public static Object Load(string path, Type systemTypeInstance)
         {
             lock (Engine.gate)
@@ -171,20 +169,14 @@ namespace UnityEngine
 
     public sealed class Texture2D : Object
     {
-        public int width { get; private set; }
-        public int height { get; private set; }
+        public Texture2D(int width, int height) { }
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) { }
 
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height) { }
-
-        /// <summary>Takes the size of a PNG from its IHDR header; false when the data is no PNG.</summary>
+        /// <summary>Nothing is drawn, so nothing is decoded; false when the data is no PNG.</summary>
         public bool LoadImage(byte[] data)
         {
             byte[] signature = { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A };
-            if (data == null || data.Length < 24 || !data.Take(8).SequenceEqual(signature) || System.Text.Encoding.ASCII.GetString(data, 12, 4) != "IHDR") return false;
-            width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
-            height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
-            return true;
+            return data != null && data.Take(8).SequenceEqual(signature);
         }
 
         public void Apply() { }

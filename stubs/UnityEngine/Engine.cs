@@ -137,9 +137,7 @@ namespace UnityEngine
         internal static void Wake(Component c)
         {
             c.awoken = true;
-            if (!(c is MonoBehaviour mb)) return;
-            SendMessage(mb, "Awake");
-            if (mb.enabled && !mb.destroyed && mb.gameObject.activeInHierarchy) SendMessage(mb, "OnEnable");
+            if (c is MonoBehaviour mb) SendMessage(mb, "Awake");
         }
 
         internal static void ActiveChanged(GameObject go, bool wasActive)
@@ -156,7 +154,6 @@ namespace UnityEngine
                 if (c.destroyed) continue;
                 if (!go.activeInHierarchy) return;
                 if (!c.awoken) Wake(c);
-                else if (c is MonoBehaviour mb && mb.enabled) SendMessage(mb, "OnEnable");
             }
             foreach (Transform child in go.transform.children.ToArray())
                 if (child.gameObject.activeSelf && go.activeInHierarchy) Activate(child.gameObject);
@@ -165,11 +162,7 @@ namespace UnityEngine
         private static void Deactivate(GameObject go)
         {
             foreach (Component c in go.components.ToArray())
-            {
-                if (!(c is MonoBehaviour mb) || mb.destroyed) continue;
-                if (mb.awoken && mb.enabled) SendMessage(mb, "OnDisable");
-                mb.StopAllCoroutines();
-            }
+                if (c is MonoBehaviour mb && !mb.destroyed) mb.StopAllCoroutines();
             foreach (Transform child in go.transform.children.ToArray())
                 if (child.gameObject.activeSelf) Deactivate(child.gameObject);
         }
@@ -182,25 +175,10 @@ namespace UnityEngine
 
         private static void DestroyNow(Object o)
         {
-            if (Object.IsNull(o)) return;
-            if (o is GameObject go)
-            {
-                if (go.activeInHierarchy) Deactivate(go);
-                go.transform.SetParentRaw(null);
-                DestroyTree(go);
-            }
-            else if (o is Transform) Debug.LogError("Destroying the transform component is not permitted.");
-            else if (o is Component c)
-            {
-                if (c is MonoBehaviour mb)
-                {
-                    if (mb.awoken && mb.enabled && mb.gameObject.activeInHierarchy) SendMessage(mb, "OnDisable");
-                    DestroyComponent(mb);
-                }
-                c.destroyed = true;
-                c.gameObject.components.Remove(c);
-            }
-            else o.destroyed = true;
+            if (!(o is GameObject go) || Object.IsNull(go)) return;
+            if (go.activeInHierarchy) Deactivate(go);
+            go.transform.SetParentRaw(null);
+            DestroyTree(go);
         }
 
         private static void DestroyTree(GameObject go)
@@ -218,7 +196,6 @@ namespace UnityEngine
         private static void DestroyComponent(MonoBehaviour mb)
         {
             mb.StopAllCoroutines();
-            if (mb.awoken) SendMessage(mb, "OnDestroy");
             invokes.RemoveAll(i => ReferenceEquals(i.owner, mb));
             behaviours.Remove(mb);
         }
@@ -231,14 +208,7 @@ namespace UnityEngine
             lock (gate)
             {
                 var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-                GameObject src = original as GameObject ?? (original as Component)?.gameObject;
-                if (src == null)
-                {
-                    Object copy = (Object)NewInstance(original.GetType());
-                    CopyFields(original, copy, map, 0);
-                    copy.name = original.name + "(Clone)";
-                    return copy;
-                }
+                GameObject src = original as GameObject ?? ((Component)original).gameObject;
                 var pairs = new List<KeyValuePair<Component, Component>>();
                 GameObject root = BuildTree(src, map, pairs);
                 root.name = src.name + "(Clone)";

@@ -15,10 +15,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
     }
 
     public class Object
@@ -116,8 +114,7 @@ namespace UnityEngine
             {
                 if (typeof(Transform).IsAssignableFrom(componentType)) return m_Transform;
                 foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-                    foreach (Type t in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                        if (t != null && GetComponent(t) == null) AddComponent(t);
+                    if (GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
                 Component c = AddRaw(componentType);
                 Engine.MakePlaceholders(c);
                 if (activeInHierarchy) Engine.Wake(c);
@@ -178,13 +175,7 @@ namespace UnityEngine
             get { return m_Enabled; }
             set
             {
-                lock (Engine.gate)
-                {
-                    if (m_Enabled == value) return;
-                    m_Enabled = value;
-                    if (awoken && !destroyed && gameObject.activeInHierarchy && this is MonoBehaviour mb)
-                        Engine.SendMessage(mb, value ? "OnEnable" : "OnDisable");
-                }
+                lock (Engine.gate) m_Enabled = value;
             }
         }
         public bool isActiveAndEnabled { get { return m_Enabled && !destroyed && gameObject.activeInHierarchy; } }

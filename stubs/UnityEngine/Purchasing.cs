@@ -4,10 +4,10 @@ using System.Linq;
 
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable, NonConsumable, Subscription }
-    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
-    public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
-    public enum PurchaseProcessingResult { Complete, Pending }
+    public enum ProductType { Consumable }
+    public enum InitializationFailureReason { PurchasingUnavailable }
+    public enum PurchaseFailureReason { Unknown }
+    public enum PurchaseProcessingResult { Complete }
 
     public interface IStoreListener
     {
@@ -21,7 +21,6 @@ namespace UnityEngine.Purchasing
     {
         ProductCollection products { get; }
         void InitiatePurchase(Product product);
-        void InitiatePurchase(string productId);
     }
 
     public interface IExtensionProvider { }
@@ -35,9 +34,9 @@ namespace UnityEngine.Purchasing
 
     public class Product
     {
-        public Product(string id, ProductType type, string localizedPriceString)
+        public Product(string id, string localizedPriceString)
         {
-            definition = new ProductDefinition(id, type);
+            definition = new ProductDefinition(id);
             metadata = new ProductMetadata(localizedPriceString);
             availableToPurchase = true;
         }
@@ -48,9 +47,8 @@ namespace UnityEngine.Purchasing
 
     public class ProductDefinition
     {
-        internal ProductDefinition(string id, ProductType type) { this.id = id; this.type = type; }
+        internal ProductDefinition(string id) { this.id = id; }
         public string id { get; private set; }
-        public ProductType type { get; private set; }
     }
 
     public class ProductMetadata

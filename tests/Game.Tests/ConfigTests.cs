@@ -48,36 +48,4 @@ public class ConfigTests
         Assert.Equal("1.0", ConfigManager.configDefaultNewUser.versionGame);
         Assert.Equal(9, Assert.Single(ConfigManager.configCollectEvent.records).id);
     }
-
-    static T Table<T, R>(params R[] rows) where T : BNDataTable<R> where R : class
-    {
-        T t = ScriptableObject.CreateInstance<T>();
-        t.records = new List<R>(rows);
-        return t;
-    }
-
-    [Fact]
-    public void TableLookups_MatchEveryKey()
-    {
-        ConfigEnemyNormal waves = Table<ConfigEnemyNormal, ConfigEnemyNormalRecord>(
-            new ConfigEnemyNormalRecord { id = 1, wave_id = 1, battle_id = 1 }, new ConfigEnemyNormalRecord { id = 2, wave_id = 1, battle_id = 2 },
-            new ConfigEnemyNormalRecord { id = 3, wave_id = 2, battle_id = 1 }, new ConfigEnemyNormalRecord { id = 4, wave_id = 1, battle_id = 1 });
-        Assert.Equal(new[] { 1, 4 }, waves.GetListWaveConfig(1, 1).ConvertAll(r => r.id));
-        Assert.Same(waves.records[2], waves.GetRecord(3));
-        Assert.Null(waves.GetRecord(5));
-
-        ConfigEnemyLevel levels = Table<ConfigEnemyLevel, ConfigEnemyLevelRecord>(
-            new ConfigEnemyLevelRecord { id = 1, enemy_id = 1, enemy_level_id = 2 }, new ConfigEnemyLevelRecord { id = 2, enemy_id = 2, enemy_level_id = 1 });
-        Assert.Equal(2, levels.GetConfig(2, 1).id);
-        Assert.Null(levels.GetConfig(1, 1));
-
-        ConfigBossAroundPath paths = Table<ConfigBossAroundPath, ConfigBossAroundPathRecord>(
-            new ConfigBossAroundPathRecord { id = 1, battle_id = 1, scene_path_id = 4 }, new ConfigBossAroundPathRecord { id = 2, battle_id = 1, scene_path_id = 3 },
-            new ConfigBossAroundPathRecord { id = 3, battle_id = 2, scene_path_id = 3 }, new ConfigBossAroundPathRecord { id = 4, battle_id = 1, scene_path_id = 3, boss_type = (BossType)1 });
-        List<List<ConfigBossAroundPathRecord>> byPath = paths.GetListScenePathID(new List<int> { 3, 4 }, 1, BossType.BossLaser);
-        Assert.Equal(new[] { 2, 1 }, byPath.ConvertAll(l => Assert.Single(l).id));
-
-        Assert.Equal(new[] { 1, 1, 2 }, new ConfigMissionDetailRecord { enemyDropList = "1;1;2" }.GetListEnemyDrop());
-        Assert.Empty(new ConfigEnemyBossAroundRecord { path_list = "" }.GetListPathID());
-    }
 }

@@ -25,9 +25,8 @@ public class DealTests : IDisposable
     /// <summary>A store that pays for every purchase, answering as the billing service does.</summary>
     class PayingStore : IStoreController
     {
-        public ProductCollection products { get; } = new ProductCollection(new[] { new Product("4.99", ProductType.Consumable, "US$4.99"), new Product("9.99", ProductType.Consumable, "US$9.99") });
+        public ProductCollection products { get; } = new ProductCollection(new[] { new Product("4.99", "US$4.99"), new Product("9.99", "US$9.99") });
         public void InitiatePurchase(Product product) { Purchaser.instance.ProcessPurchase(new PurchaseEventArgs(product)); }
-        public void InitiatePurchase(string productId) { InitiatePurchase(products.WithID(productId)); }
     }
 
     public DealTests() { Purchaser.m_StoreController = null; }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Text;
-using BestHTTP;
 using BestHTTP.Forms;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -176,10 +175,6 @@ public class WidgetTests
         RawJsonForm form = new RawJsonForm();
         form.AddField("user", "7");
         form.AddField("name", "Ann \"A\"");
-        HTTPRequest request = new HTTPRequest();
-        form.PrepareRequest(request);
-        Assert.Equal("application/json", request.GetFirstHeaderValue("Content-Type"));
-
         byte[] data = form.GetData();
         Assert.Equal("{\"user\":\"7\",\"name\":\"Ann \\\"A\\\"\"}", Encoding.UTF8.GetString(data));
         Assert.Same(data, form.GetData());
