@@ -15,6 +15,7 @@ public class BaseDialog : MonoBehaviour
 
     private BaseDialogAnimation animationDialog;
     private Canvas canvas;
+    private IEnumerator progessShow, progessHide;
 
     protected virtual void Awake()
     {
@@ -31,10 +32,11 @@ public class BaseDialog : MonoBehaviour
         this.canvas.sortingOrder = sortOder;
         // Must come before StartCoroutine, which fails on an inactive object.
         gameObject.SetActive(true);
-        // This passes a new iterator, so a show already running is not stopped.
-        StopCoroutine(ProgessShow());
+        // Stops a show or hide still running, so an older hide cannot deactivate this show.
+        if (progessShow != null) StopCoroutine(progessShow);
+        if (progessHide != null) StopCoroutine(progessHide);
         this.Setup(param);
-        StartCoroutine(ProgessShow(callback));
+        StartCoroutine(progessShow = ProgessShow(callback));
     }
 
     /// <summary>
@@ -57,9 +59,8 @@ public class BaseDialog : MonoBehaviour
 
     public void Hide(Action callback = null)
     {
-        // As in Show, this does not stop a hide already running.
-        StopCoroutine(ProgessHide());
-        StartCoroutine(ProgessHide(callback));
+        if (progessHide != null) StopCoroutine(progessHide);
+        StartCoroutine(progessHide = ProgessHide(callback));
     }
 
     /// <summary>

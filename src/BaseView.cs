@@ -11,12 +11,16 @@ public ViewIndex viewIndex;
 
 private BaseViewAnimation animationView;
 
+private IEnumerator progessShow, progessHide;
+
 public void Show(ViewParam param = null, System.Action callback = null){
 	// Activates first, because a coroutine cannot start on an inactive object.
 	gameObject.SetActive (true);
-	StopCoroutine (ProgessShow());
+	// Stops a show or hide still running, so an older hide cannot deactivate this show.
+	if (progessShow != null) StopCoroutine (progessShow);
+	if (progessHide != null) StopCoroutine (progessHide);
 	Setup (param);
-	StartCoroutine(ProgessShow(callback));
+	StartCoroutine(progessShow = ProgessShow(callback));
 }
 
 /// <summary>
@@ -36,8 +40,8 @@ IEnumerator ProgessShow(System.Action callback = null){
 }
 
 public void Hide(System.Action callback = null){
-	StopCoroutine (ProgessHide ());
-	StartCoroutine(ProgessHide(callback));
+	if (progessHide != null) StopCoroutine (progessHide);
+	StartCoroutine(progessHide = ProgessHide(callback));
 }
 
 IEnumerator ProgessHide(System.Action callback = null){

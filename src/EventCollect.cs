@@ -37,9 +37,11 @@ public class EventCollect : EventObject
                 // drop_rate is a percent: with drop_rate 30, a roll of Random.value*100 above 30
                 // drops nothing, so about 30% of matching clears give a token.
                 if (Random.value * 100 > record.drop_rate) return;
-                // Throws KeyNotFoundException if the item sprite has not finished downloading yet,
-                // since Createsprite fills the dictionary asynchronously.
-                RewardController.instance.SpawnPrefabRewardThemeEvent(EventUIManager.instance.dicSpriteEvent[record.event_item_image], 1, Vector3.zero, 2);
+                // Createsprite fills the dictionary asynchronously, so a drop before the item sprite
+                // has downloaded shows the effect without it and is still saved.
+                Sprite sprite;
+                EventUIManager.instance.dicSpriteEvent.TryGetValue(record.event_item_image, out sprite);
+                RewardController.instance.SpawnPrefabRewardThemeEvent(sprite, 1, Vector3.zero, 2);
                 // Each token id has one saved entry under its key: an existing entry is
                 // incremented, a missing one is created with amount 1.
                 if (DataAPIManager.instance.GetCollectEventData().ContainsKey(DataKeyUtilites.ToKey(record.id)))

@@ -87,7 +87,8 @@ public class GoTradeRewardEvent : MonoBehaviour
     }
 
     /// <summary>
-    /// Marks the exchange claimed in the shared data, saves it, then grants the rewards.
+    /// Marks the exchange claimed in the shared data, saves it, then grants the rewards once the
+    /// save succeeds.
     /// </summary>
     public void OnClickClaim()
     {
@@ -102,20 +103,22 @@ public class GoTradeRewardEvent : MonoBehaviour
                 collectEventData.listIdExchangeDone.Add(configCollectIEventExchange.id);
                 SingletonMono<SystemUIControl>.instance.ToggleLoadingImage(true);
                 SingletonMono<DataAPIManager>.instance.UpdateCollectEventData(DataKeyUtilites.ToKey(collectEventData.idToken), collectEventData, isOk =>  {
+                    SingletonMono<SystemUIControl>.instance.ToggleLoadingImage(false);
                     if(isOk)
                     {
-                        // The loading image is cleared only on success; a failed save leaves it
-                        // on.
-                        SingletonMono<SystemUIControl>.instance.ToggleLoadingImage(false);
+                        // Only a saved claim locks the row as done and grants the rewards.
+                        goBtnClaim.SetActive(false);
+                        txtClaim.text ="DONE";
+                        StartCoroutine("DelayCollectReward");
+                    }
+                    else
+                    {
+                        // A claim that was not saved is taken back, so the row can be claimed again.
+                        collectEventData.listIdExchangeDone.Remove(configCollectIEventExchange.id);
                     }
                 });
             }
         }
-        // Runs even when the token has no saved data, which locks the row as done.
-        goBtnClaim.SetActive(false);
-        txtClaim.text ="DONE";
-        StartCoroutine("DelayCollectReward");
-        
     }
 
     /// <summary>
@@ -127,10 +130,7 @@ public class GoTradeRewardEvent : MonoBehaviour
         SingletonMono<SystemUIControl>.instance.ToggleLoadingImage(true);
         SingletonMono<DataAPIManager>.instance.CollectRewardObjectData(listRewardData,isOk =>
         {
-            if(isOk)
-            {
-                SingletonMono<SystemUIControl>.instance.ToggleLoadingImage(false);
-            }
+            SingletonMono<SystemUIControl>.instance.ToggleLoadingImage(false);
         });
         for(int i = 0; i< listRewardData.Count; i++)
         {

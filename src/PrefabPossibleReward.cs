@@ -32,6 +32,7 @@ public class PrefabPossibleReward : MonoBehaviour
                 {
                     txtAmount.text = amount.ToString();
                 }
+                txtAmount.gameObject.SetActive(true);
                 imgItem.sprite=SingletonMono<SystemUIControl>.instance.dicSpriteUI[item.image_name];
                 // Cash items in chests without watch_ad show a fixed cash-pack sprite instead of
                 // the item's own image.
@@ -50,6 +51,7 @@ public class PrefabPossibleReward : MonoBehaviour
                 {
                     txtAmount.text = amount.ToString();
                 }
+                txtAmount.gameObject.SetActive(true);
                 imgItem.sprite=SingletonMono<SystemUIControl>.instance.dicSpriteUI[item_battle.image_name];
                 break;
             case ObjectType.material:
@@ -62,6 +64,7 @@ public class PrefabPossibleReward : MonoBehaviour
                 {
                     txtAmount.text = amount.ToString();
                 }
+                txtAmount.gameObject.SetActive(true);
                 imgItem.sprite=SingletonMono<SystemUIControl>.instance.dicSpriteUI[itemMaterial.image_name];
                 imgBgRareMaterial.gameObject.SetActive(true);
                 imgStar.gameObject.SetActive(true);
@@ -77,6 +80,7 @@ public class PrefabPossibleReward : MonoBehaviour
                 {
                     txtAmount.text = amount.ToString();
                 }
+                txtAmount.gameObject.SetActive(true);
                 imgItem.sprite=SingletonMono<SystemUIControl>.instance.dicSpriteUI[itemSkin.image_name];
                 imgStarSkin.gameObject.SetActive(true);
                 SingletonMono<SystemUIControl>.instance.SetRareSkin(imgStarSkin,itemSkin.rare);

@@ -21,7 +21,7 @@ public class RotateObject : MonoBehaviour, IBeginDragHandler, IDragHandler , IEn
 
 	public void OnDrag (PointerEventData eventData)
 	{
-		RotateTrans.Rotate(0,RotateTrans.localRotation.y- eventData.delta.x,0);
+		RotateTrans.Rotate(0,- eventData.delta.x,0);
 	}
 
 	public void OnEndDrag (PointerEventData eventData)

@@ -131,7 +131,7 @@ public class GachaTests
             (1, ObjectType.material, 5, 1, "steel", "1"), (1, ObjectType.skin, 6, 4, "gold", "+4") })
         {
             preview.Setup(chest, type, id, amount);
-            Assert.Equal((sprite, text), (preview.imgItem.sprite.name, preview.txtAmount.text));
+            Assert.Equal((sprite, text, true), (preview.imgItem.sprite.name, preview.txtAmount.text, preview.txtAmount.gameObject.activeSelf));
             Assert.Equal(type == ObjectType.material, preview.imgBgRareMaterial.gameObject.activeSelf && preview.imgStar.gameObject.activeSelf);
             Assert.Equal(type == ObjectType.skin, preview.imgStarSkin.gameObject.activeSelf);
         }
