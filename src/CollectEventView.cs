@@ -70,8 +70,7 @@ public class CollectEventView : BaseView
         currentConfigCollectEventItem = configCollectEventItem;
         rectImgSelected.SetParent(containerTokenEvent.GetChild(indexToken));
         rectImgSelected.anchoredPosition =  Vector3.zero;
-        List<ConfigCollectIEventExchangeRecord> listConfigCollectIEventExchangeRecord = new List<ConfigCollectIEventExchangeRecord>();
-        listConfigCollectIEventExchangeRecord = ConfigManager.configCollectIEventExchange.GetListConfigCollectEventItem(configCollectEventItem.exchange_id);
+        List<ConfigCollectIEventExchangeRecord> listConfigCollectIEventExchangeRecord = ConfigManager.configCollectIEventExchange.GetListConfigCollectEventItem(configCollectEventItem.exchange_id);
         // Rows are pooled: all are hidden first, then only as many as this token has exchanges are
         // shown again, so surplus rows from a longer list stay hidden.
         listGoTradeRewardEvent.ForEach(x => {
@@ -177,8 +176,7 @@ public class CollectEventView : BaseView
         if (SingletonMono<TutorialManager>.instance.isDoneTutorial)
         {
             SingletonMono<SoundManager>.instance.ButtonSFX();
-            List<ViewIndex> listViewToBack = new List<ViewIndex>();
-            listViewToBack = SingletonMono<SystemUIControl>.instance.topBarControl.listViewToBack;
+            List<ViewIndex> listViewToBack = SingletonMono<SystemUIControl>.instance.topBarControl.listViewToBack;
             // Read before the count check, so an empty back stack throws here.
             ViewIndex viewIndexToBack = listViewToBack[listViewToBack.Count - 1];
             if (listViewToBack.Count > 1)

@@ -465,8 +465,6 @@ public class ConfigManager : SingletonMono<ConfigManager>
                 {
                         callBack();
                 }
-
-                return;
                 });
             }
         });

@@ -46,8 +46,7 @@ public class EventCollect : EventObject
                 // incremented, a missing one is created with amount 1.
                 if (DataAPIManager.instance.GetCollectEventData().ContainsKey(DataKeyUtilites.ToKey(record.id)))
                 {
-                    CollectEventData collectEventData = new CollectEventData();
-                    collectEventData = DataAPIManager.instance.GetCollectEventData()[DataKeyUtilites.ToKey(record.id)];
+                    CollectEventData collectEventData = DataAPIManager.instance.GetCollectEventData()[DataKeyUtilites.ToKey(record.id)];
                     collectEventData.amountToken++;
                     DataAPIManager.instance.UpdateCollectEventData(DataKeyUtilites.ToKey(record.id), collectEventData, null);
                 }

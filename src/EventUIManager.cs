@@ -40,8 +40,7 @@ public class EventUIManager : SingletonMono<EventUIManager>
                 // uses the requested size, so images must match it.
                 tex.LoadImage(_data);
                 tex.Apply();
-                Sprite tempSprite = Sprite.Create(tex, new Rect(0, 0, sizeImageWidth, sizeImageHeight), new Vector2());
-                dicSpriteEvent[nameImage] = tempSprite;
+                dicSpriteEvent[nameImage] = Sprite.Create(tex, new Rect(0, 0, sizeImageWidth, sizeImageHeight), new Vector2());
             }
             else
             {

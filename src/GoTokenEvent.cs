@@ -29,15 +29,12 @@ public class GoTokenEvent : MonoBehaviour
         goNotify.SetActive(false);
         imgToken.sprite = SingletonMono<EventUIManager>.instance.dicSpriteEvent[configCollectEventItem.event_item_image];
         txtToken.text = 0.ToString();
-        Dictionary<string, CollectEventData> dicCollectEventData = new Dictionary<string, CollectEventData>();
-        dicCollectEventData = SingletonMono<DataAPIManager>.instance.GetCollectEventData();
+        Dictionary<string, CollectEventData> dicCollectEventData = SingletonMono<DataAPIManager>.instance.GetCollectEventData();
         if(dicCollectEventData.ContainsKey(DataKeyUtilites.ToKey(configCollectEventItem.id)))
         {
-            CollectEventData collectEventData = new CollectEventData();
-            collectEventData = dicCollectEventData[DataKeyUtilites.ToKey(configCollectEventItem.id)];
+            CollectEventData collectEventData = dicCollectEventData[DataKeyUtilites.ToKey(configCollectEventItem.id)];
             txtToken.text = collectEventData.amountToken.ToString();
-            List<ConfigCollectIEventExchangeRecord> listConfigCollectIEventExchangeRecord = new List<ConfigCollectIEventExchangeRecord>();
-            listConfigCollectIEventExchangeRecord = ConfigManager.configCollectIEventExchange.GetListConfigCollectEventItem(configCollectEventItem.exchange_id);
+            List<ConfigCollectIEventExchangeRecord> listConfigCollectIEventExchangeRecord = ConfigManager.configCollectIEventExchange.GetListConfigCollectEventItem(configCollectEventItem.exchange_id);
             foreach(ConfigCollectIEventExchangeRecord configCollectIEventExchangeRecord in listConfigCollectIEventExchangeRecord)
             {
                 // Any single affordable, unclaimed exchange turns the notify badge on; it is never

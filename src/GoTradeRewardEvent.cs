@@ -48,8 +48,7 @@ public class GoTradeRewardEvent : MonoBehaviour
         imgToken.sprite = SingletonMono<EventUIManager>.instance.dicSpriteEvent[collectEventView.currentConfigCollectEventItem.event_item_image];
         if(dicCollectEventData.ContainsKey(DataKeyUtilites.ToKey(collectEventView.currentConfigCollectEventItem.id)))
         {
-            CollectEventData collectEventData = new CollectEventData();
-            collectEventData = dicCollectEventData[DataKeyUtilites.ToKey(collectEventView.currentConfigCollectEventItem.id)];
+            CollectEventData collectEventData = dicCollectEventData[DataKeyUtilites.ToKey(collectEventView.currentConfigCollectEventItem.id)];
             if (collectEventData.listIdExchangeDone.Contains(configCollectIEventExchange.id))
             {
                 txtClaim.text = "DONE";
@@ -60,8 +59,7 @@ public class GoTradeRewardEvent : MonoBehaviour
             }
         }
 
-        List<RewardConfigData> listRewardConfigData = new List<RewardConfigData>();
-        listRewardConfigData = configCollectIEventExchange.GetListRewardData();
+        List<RewardConfigData> listRewardConfigData = configCollectIEventExchange.GetListRewardData();
         // Grows the reward icon pool only by the shortfall, like the trade row pool.
         if(listPrefabReward.Count<listRewardConfigData.Count)
         {
@@ -96,8 +94,7 @@ public class GoTradeRewardEvent : MonoBehaviour
         {
             if(!dicCollectEventData[DataKeyUtilites.ToKey(collectEventView.currentConfigCollectEventItem.id)].listIdExchangeDone.Contains(configCollectIEventExchange.id))
             {
-                CollectEventData collectEventData = new CollectEventData();
-                collectEventData= dicCollectEventData[DataKeyUtilites.ToKey(collectEventView.currentConfigCollectEventItem.id)];
+                CollectEventData collectEventData = dicCollectEventData[DataKeyUtilites.ToKey(collectEventView.currentConfigCollectEventItem.id)];
                 // Changes the cached entry before the save returns, so the UI counts it as claimed
                 // right away.
                 collectEventData.listIdExchangeDone.Add(configCollectIEventExchange.id);

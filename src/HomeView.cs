@@ -111,7 +111,6 @@ public class HomeView : BaseView
     {
         if (nextTimeFree > SingletonMono<GameTimestampManager>.instance.GetCurrentTime())
         {
-            TimeSpan timeSpan = (nextTimeFree - SingletonMono<GameTimestampManager>.instance.GetCurrentTime());
             goNotifyCampaign.SetActive(false);
         }
         else
@@ -189,8 +188,7 @@ public class HomeView : BaseView
                      foreach(KeyValuePair<string,CollectEventData> key in SingletonMono<DataAPIManager>.instance.GetCollectEventData())
                      {
                          ConfigCollectEventItemRecord cc = ConfigManager.configCollectEventItem.GetRecord(key.Value.idToken);
-                         List<ConfigCollectIEventExchangeRecord> configCollectIEventExchangeRecord = new List<ConfigCollectIEventExchangeRecord>();
-                        configCollectIEventExchangeRecord = ConfigManager.configCollectIEventExchange.GetListConfigCollectEventItem(cc.exchange_id);
+                         List<ConfigCollectIEventExchangeRecord> configCollectIEventExchangeRecord = ConfigManager.configCollectIEventExchange.GetListConfigCollectEventItem(cc.exchange_id);
                          foreach(ConfigCollectIEventExchangeRecord record in configCollectIEventExchangeRecord){
                              if((!key.Value.listIdExchangeDone.Contains(record.id))&&(key.Value.amountToken>=record.require_num_item)){
                                  check = true;

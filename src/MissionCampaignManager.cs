@@ -418,8 +418,7 @@ public class MissionCampaignManager : MissionManager
             if (skin_id > 0)
             {
 
-                List<ConfigSkinDetailRecord> configSkinDetailRecords = new List<ConfigSkinDetailRecord>();
-                configSkinDetailRecords = ConfigManager.configSkinDetail.GetListSkinDetail(skin_id);
+                List<ConfigSkinDetailRecord> configSkinDetailRecords = ConfigManager.configSkinDetail.GetListSkinDetail(skin_id);
 
                 foreach (var item in configSkinDetailRecords)
                 {

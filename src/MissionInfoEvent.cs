@@ -34,8 +34,7 @@ public class MissionInfoEvent : MonoBehaviour
          }
          imgMissionInfo.sprite = SingletonMono<SystemUIControl>.instance.dicSpriteUI[configProgressEventMission.mission_image];
          txtMissionName.text = configProgressEventMission.mission_name;
-         Dictionary<string, ProgressEventData> dicProgressEventData = new Dictionary<string, ProgressEventData>();
-         dicProgressEventData = SingletonMono<DataAPIManager>.instance.GetProgressEventData();
+         Dictionary<string, ProgressEventData> dicProgressEventData = SingletonMono<DataAPIManager>.instance.GetProgressEventData();
          // Done only when saved data exists for this mission and is flagged done; missing data
          // shows as not done.
          if(dicProgressEventData.ContainsKey(DataKeyUtilites.ToKey(configProgressEventMission.id))&&dicProgressEventData[DataKeyUtilites.ToKey(configProgressEventMission.id)].isDone)

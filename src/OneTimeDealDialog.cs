@@ -118,9 +118,8 @@ public class OneTimeDealDialog : BaseDialog {
         }
 
         for (var i = 0; i < listConfigPurchaseGun.Count; i++) {
-            var rewardData = new RewardData();
             // Each gun is granted with quantity 1, whatever buy_num says.
-            rewardData = SingletonMono<RewardController>.instance.GetRewardData(listConfigPurchaseGun[i].buy_object_type, listConfigPurchaseGun[i].buy_object_id, 1, 1);
+            var rewardData = SingletonMono<RewardController>.instance.GetRewardData(listConfigPurchaseGun[i].buy_object_type, listConfigPurchaseGun[i].buy_object_id, 1, 1);
             listRewardData.Add(rewardData);
 
             lstgoPrefabShowGun[i].gameObject.SetActive(true);
@@ -141,9 +140,8 @@ public class OneTimeDealDialog : BaseDialog {
         }
 
         for (var i = 0; i < listConfigPurchaseItem.Count; i++) {
-            var rewardData = new RewardData();
             // buy_num is passed as both quantity arguments, so the item grants the listed amount.
-            rewardData = SingletonMono<RewardController>.instance.GetRewardData(listConfigPurchaseItem[i].buy_object_type, listConfigPurchaseItem[i].buy_object_id, listConfigPurchaseItem[i].buy_num, listConfigPurchaseItem[i].buy_num);
+            var rewardData = SingletonMono<RewardController>.instance.GetRewardData(listConfigPurchaseItem[i].buy_object_type, listConfigPurchaseItem[i].buy_object_id, listConfigPurchaseItem[i].buy_num, listConfigPurchaseItem[i].buy_num);
             listRewardData.Add(rewardData);
 
             lstgoPrefabShowItem[i].gameObject.SetActive(true);

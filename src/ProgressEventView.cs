@@ -29,8 +29,7 @@ public class ProgressEventView : BaseView
         imgEvent.sprite = SingletonMono<SystemUIControl>.instance.dicSpriteUI[config.event_image];
         if (!isLoadMissionInfo)
         {
-            List<ConfigProgressEventMissionRecord> listConfig = new List<ConfigProgressEventMissionRecord>();
-            listConfig = ConfigManager.configProgressEventMission.GetListConfigProgressEventMission(config.mission_id);
+            List<ConfigProgressEventMissionRecord> listConfig = ConfigManager.configProgressEventMission.GetListConfigProgressEventMission(config.mission_id);
             // Starts at -1 so the first mission gets index 0, which matches its child position in
             // containerMissionInfoEvent.
             int index = -1;
@@ -115,8 +114,7 @@ public class ProgressEventView : BaseView
         if (SingletonMono<TutorialManager>.instance.isDoneTutorial)
         {
             SingletonMono<SoundManager>.instance.ButtonSFX();
-            List<ViewIndex> list = new List<ViewIndex>();
-            list = SingletonMono<SystemUIControl>.instance.topBarControl.listViewToBack;
+            List<ViewIndex> list = SingletonMono<SystemUIControl>.instance.topBarControl.listViewToBack;
             // listViewToBack is a stack of visited views whose last entry is the current view;
             // back switches to the one before it, then pops the current one. With a single entry,
             // nothing switches but the entry is still removed.
