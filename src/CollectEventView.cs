@@ -45,11 +45,11 @@ public class CollectEventView : BaseView
             listConfigCollectEventItem = ConfigManager.configCollectEventItem.GetListConfigCollectEventItem(configCollectEvent.collect_item_id);
             foreach(ConfigCollectEventItemRecord configCollectEventItem in listConfigCollectEventItem)
             {
-                GameObject missionInfoEvent = Instantiate(goTokenEvent, containerTokenEvent);
-                GoTokenEvent goTokenEventComp = missionInfoEvent.GetComponent<GoTokenEvent>();
+                GameObject goToken = Instantiate(goTokenEvent, containerTokenEvent);
+                GoTokenEvent goTokenEventComp = goToken.GetComponent<GoTokenEvent>();
                 listGoTokenEvent.Add(goTokenEventComp);
-                GameObject goReward = Instantiate(goDescriptionToken, containerDescriptionTokenEvent);
-                GoDescriptionTokenEvent goDescriptionTokenEvent = goReward.GetComponent<GoDescriptionTokenEvent>();
+                GameObject goDescription = Instantiate(goDescriptionToken, containerDescriptionTokenEvent);
+                GoDescriptionTokenEvent goDescriptionTokenEvent = goDescription.GetComponent<GoDescriptionTokenEvent>();
                 goDescriptionTokenEvent.Setup(configCollectEventItem);
             }
             isLoadMissionInfo = true;
@@ -83,8 +83,8 @@ public class CollectEventView : BaseView
             int countSpawn = listConfigCollectIEventExchangeRecord.Count-listGoTradeRewardEvent.Count;
             for(int i = 0; i<countSpawn; i++)
             {
-                GameObject missionInfoEvent = Instantiate(goTradeRewardEvent, containerTradeRewardEvent, false);
-                GoTradeRewardEvent goTradeRewardEventComp = missionInfoEvent.GetComponent<GoTradeRewardEvent>();
+                GameObject goTradeReward = Instantiate(goTradeRewardEvent, containerTradeRewardEvent, false);
+                GoTradeRewardEvent goTradeRewardEventComp = goTradeReward.GetComponent<GoTradeRewardEvent>();
                 listGoTradeRewardEvent.Add(goTradeRewardEventComp);
             }
         }

@@ -434,29 +434,29 @@ public class ConfigManager : SingletonMono<ConfigManager>
                         }
 
                         //Load config Collect Event remote
-                        ConfigCollectEventData ConfigCollectEventData = FirebaseRemoteConfigManager.instance.FetchConfig<ConfigCollectEventData>("ConfigCollectEvent");
-                        if (ConfigCollectEventData != null)
+                        ConfigCollectEventData configCollectEventData = FirebaseRemoteConfigManager.instance.FetchConfig<ConfigCollectEventData>("ConfigCollectEvent");
+                        if (configCollectEventData != null)
                         {
                             // The records list is replaced as a whole, not merged, so local
                             // records that are missing from the remote list are dropped.
-                            configCollectEvent.records = ConfigCollectEventData.records;
+                            configCollectEvent.records = configCollectEventData.records;
                         }
 
                         //Load config Collect Event Item remote
-                        ConfigCollectEventItemData ConfigCollectEventItemData = FirebaseRemoteConfigManager.instance.FetchConfig<ConfigCollectEventItemData>("ConfigCollectEventItem");
-                        if (ConfigCollectEventItemData != null)
+                        ConfigCollectEventItemData configCollectEventItemData = FirebaseRemoteConfigManager.instance.FetchConfig<ConfigCollectEventItemData>("ConfigCollectEventItem");
+                        if (configCollectEventItemData != null)
                         {
                             // Whole replacement here too, and it is independent of the collect
                             // event table. One remote key can be present while another is absent.
-                            configCollectEventItem.records = ConfigCollectEventItemData.records;
+                            configCollectEventItem.records = configCollectEventItemData.records;
                         }
                         //Load config Collect Event Item Exchange remote
-                        ConfigCollectIEventExchangeData ConfigCollectIEventExchangeData = FirebaseRemoteConfigManager.instance.FetchConfig<ConfigCollectIEventExchangeData>("ConfigCollectIEventExchange");
-                        if (ConfigCollectIEventExchangeData != null)
+                        ConfigCollectIEventExchangeData configCollectIEventExchangeData = FirebaseRemoteConfigManager.instance.FetchConfig<ConfigCollectIEventExchangeData>("ConfigCollectIEventExchange");
+                        if (configCollectIEventExchangeData != null)
                         {
                             // Whole replacement of the exchange records. The remote key has the
                             // same name as the resource asset.
-                            configCollectIEventExchange.records = ConfigCollectIEventExchangeData.records;
+                            configCollectIEventExchange.records = configCollectIEventExchangeData.records;
                         }
                 }
 

@@ -34,7 +34,7 @@ public class ConfigOneTimeDealScheduleRecord
         foreach (var id in listID)
         {
 			var purchaseId = ConfigManager.configOneTimeDeal.GetRecord(id).purchase_id;
-			ConfigPurchaseRecord configPurchase = ConfigManager.configPurchase.GetListPurchaseID(purchaseId).Find(sub_e => sub_e.buy_object_type == ObjectType.gun);
+			ConfigPurchaseRecord configPurchase = ConfigManager.configPurchase.GetListPurchaseID(purchaseId).Find(purchase => purchase.buy_object_type == ObjectType.gun);
             if (configPurchase != null)
             {
                 if (!SingletonMono<DataAPIManager>.instance.GetWeaponAvailableData().ContainsKey(DataKeyUtilites.ToKey(configPurchase.buy_object_id)))

@@ -4,10 +4,6 @@ using UnityEngine;
 using System;
 public class EventLogManager : SingletonMono<EventLogManager>
 {
-    /// <summary>
-    /// Every Start waits for boot data and a player level above zero, so nothing runs for a fresh
-    /// profile at level 0.
-    /// </summary>
     private static Action<bool> cdt;
 
     List<EventObject> currentEvents = new List<EventObject>();
@@ -18,6 +14,10 @@ public class EventLogManager : SingletonMono<EventLogManager>
     /// / register tiến trình
     /// </summary>
     public event Action<DataEventCollect> OnDataCollect;
+    /// <summary>
+    /// Waits for boot data and a player level above zero, so nothing runs for a fresh profile at
+    /// level 0.
+    /// </summary>
     IEnumerator Start()
     {
         yield return new WaitUntil(() => BootLoaderManager.instance.isInitDataCompleted);

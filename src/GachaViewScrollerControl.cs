@@ -13,7 +13,7 @@ public class GachaViewScrollerControl : MonoBehaviour, IEnhancedScrollerDelegate
     [SerializeField]
     private GachaView gachaView;
     private int currentChestIndex;
-    private int currentWeaponId;
+    private int currentChestId;
     private int currentJumpIndex;
     /// <summary>
     /// Wraps on both ends: below 0 gives the last index and past the end gives 0. The selected
@@ -43,8 +43,7 @@ public class GachaViewScrollerControl : MonoBehaviour, IEnhancedScrollerDelegate
             {
                 currentChestIndex = 0;
             }
-            // currentWeaponId stores the idChest of the selected cell.
-            currentWeaponId = listData[currentChestIndex].idChest;
+            currentChestId = listData[currentChestIndex].idChest;
             GachaViewCellView cellView = myScroller.GetCellViewAtIndex(currentChestIndex) as GachaViewCellView;
             // Highlighting is skipped when no GachaViewCellView comes back for that index.
             if (cellView)

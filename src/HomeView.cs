@@ -185,12 +185,12 @@ public class HomeView : BaseView
             bool check = false;
             if(SingletonMono<EventLogManager>.instance.CheckHaveEvent()){
                 if(SingletonMono<DataAPIManager>.instance.GetCollectEventData().Count>0){
-                     foreach(KeyValuePair<string,CollectEventData> key in SingletonMono<DataAPIManager>.instance.GetCollectEventData())
+                     foreach(KeyValuePair<string,CollectEventData> pair in SingletonMono<DataAPIManager>.instance.GetCollectEventData())
                      {
-                         ConfigCollectEventItemRecord cc = ConfigManager.configCollectEventItem.GetRecord(key.Value.idToken);
-                         List<ConfigCollectIEventExchangeRecord> configCollectIEventExchangeRecord = ConfigManager.configCollectIEventExchange.GetListConfigCollectEventItem(cc.exchange_id);
-                         foreach(ConfigCollectIEventExchangeRecord record in configCollectIEventExchangeRecord){
-                             if((!key.Value.listIdExchangeDone.Contains(record.id))&&(key.Value.amountToken>=record.require_num_item)){
+                         ConfigCollectEventItemRecord configCollectEventItem = ConfigManager.configCollectEventItem.GetRecord(pair.Value.idToken);
+                         List<ConfigCollectIEventExchangeRecord> listConfigCollectIEventExchangeRecord = ConfigManager.configCollectIEventExchange.GetListConfigCollectEventItem(configCollectEventItem.exchange_id);
+                         foreach(ConfigCollectIEventExchangeRecord record in listConfigCollectIEventExchangeRecord){
+                             if((!pair.Value.listIdExchangeDone.Contains(record.id))&&(pair.Value.amountToken>=record.require_num_item)){
                                  check = true;
                              }
                          }

@@ -37,8 +37,8 @@ public class ProgressEventView : BaseView
             {
                 index += 1;
                 GameObject go = Instantiate(goMissionInfoEvent, containerMissionInfoEvent);
-                MissionInfoEvent m_MissionInfo = go.GetComponent<MissionInfoEvent>();
-                m_MissionInfo.Setup(item, index, this);
+                MissionInfoEvent missionInfoEvent = go.GetComponent<MissionInfoEvent>();
+                missionInfoEvent.Setup(item, index, this);
             }
             isLoadMissionInfo = true;
             // The first mission is selected on open; an empty mission list makes listConfig[0]
@@ -114,16 +114,16 @@ public class ProgressEventView : BaseView
         if (SingletonMono<TutorialManager>.instance.isDoneTutorial)
         {
             SingletonMono<SoundManager>.instance.ButtonSFX();
-            List<ViewIndex> list = SingletonMono<SystemUIControl>.instance.topBarControl.listViewToBack;
+            List<ViewIndex> listViewToBack = SingletonMono<SystemUIControl>.instance.topBarControl.listViewToBack;
             // listViewToBack is a stack of visited views whose last entry is the current view;
             // back switches to the one before it, then pops the current one. With a single entry,
             // nothing switches but the entry is still removed.
-            ViewIndex i = list[list.Count - 1];
-            if (list.Count > 1)
+            ViewIndex viewIndexToBack = listViewToBack[listViewToBack.Count - 1];
+            if (listViewToBack.Count > 1)
             {
-                SingletonMono<ViewManager>.instance.SwitchView(list[list.Count - 2]);
+                SingletonMono<ViewManager>.instance.SwitchView(listViewToBack[listViewToBack.Count - 2]);
             }
-            list.Remove(i);
+            listViewToBack.Remove(viewIndexToBack);
         }
     }
 }
